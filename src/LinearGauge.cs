@@ -909,9 +909,9 @@ namespace Vendor.DriveServiceTool.Instruments
 							sText = dTemp.ToString("g2");
 						}
 						int iTemp3 = Convert.ToInt32(Convert.ToSingle(this.iScaleLinesMajorLength) * this.fScale);
-						// Tick length is multiplied by fFaktor, so ticks grow with pixels per
-						// unit: 10 * 0.9 = 9 px in the example above.
-						g.DrawLine(new Pen(this.clrScaleLinesMajorColor,this.iScaleLinesMajorWidth), ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - (this.iScaleLinesMajorLength * fFaktor));
+						// Tick lengths are scaled against the reference size, e.g. 10 px at 200 x 100
+						// whatever the range.
+						g.DrawLine(new Pen(this.clrScaleLinesMajorColor,this.iScaleLinesMajorWidth), ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3);
 
 						// Subdivisions are drawn only between major ticks, so none extend past the
 						// last major tick at MaxValue.
@@ -928,7 +928,7 @@ namespace Vendor.DriveServiceTool.Instruments
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y,
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
-										ptMainLineStart.Y - (iScaleLinesInterLength * fFaktor));
+										ptMainLineStart.Y - (iScaleLinesInterLength * this.fScale));
 								}
 								else
 								{
@@ -936,7 +936,7 @@ namespace Vendor.DriveServiceTool.Instruments
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y,
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
-										ptMainLineStart.Y - (iScaleLinesMinorLength * fFaktor));
+										ptMainLineStart.Y - (iScaleLinesMinorLength * this.fScale));
 								}
 							}
 						}
@@ -945,7 +945,7 @@ namespace Vendor.DriveServiceTool.Instruments
 						textFormat2.Alignment = StringAlignment.Center;
 						textFormat2.LineAlignment = StringAlignment.Far;
 						Font fnt2 = new Font(Font.Name,Font.SizeInPoints * this.fHorzScale,Font.Style);
-						g.DrawString(sText, fnt2, new SolidBrush(this.clrNumberColor), ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - (this.iScaleLinesMajorLength * fFaktor), textFormat2);
+						g.DrawString(sText, fnt2, new SolidBrush(this.clrNumberColor), ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3, textFormat2);
 
 						f1 = f1 + fltScaleLinesMajorStepValue;
 						double dTemp2 = System.Convert.ToDouble(f1);

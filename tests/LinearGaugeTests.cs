@@ -82,10 +82,12 @@ namespace Vendor.DriveServiceTool.Instruments.Tests
 			gauge.Value = 5;
 			Bitmap bmp = Render(gauge);
 
-			// 18 px per unit from x = 10 on the line at y = 33: major ticks every 36 px, the
-			// middle of the three minor ticks drawn as an inter tick.
+			// 18 px per unit from x = 10 on the line at y = 33: major ticks every 36 px with their
+			// numbers just above them, the middle of the three minor ticks drawn as an inter tick.
 			Assert.True(HasAt(bmp, Color.Red, 50, 33));
 			Assert.True(HasAt(bmp, Color.Blue, 46, 28));
+			Assert.False(HasAt(bmp, Color.Blue, 46, 20));
+			Assert.True(Has(bmp, Color.Magenta, new Rectangle(0, 0, 200, 33)));
 			Assert.True(HasAt(bmp, Color.Cyan, 64, 30));
 			Assert.True(HasAt(bmp, Color.Lime, 97, 48));
 		}
