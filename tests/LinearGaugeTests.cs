@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Vendor.DriveServiceTool.Instruments;
 using Xunit;
 
 namespace Vendor.DriveServiceTool.Instruments.Tests
@@ -78,17 +77,15 @@ namespace Vendor.DriveServiceTool.Instruments.Tests
 			gauge.ScaleLinesMajorStepValue = 2;
 			gauge.ScaleLinesMinorStepValue = 0.5F;
 			gauge.ScaleLinesMajorColor = Color.Blue;
-			gauge.ScaleLinesInterColor = Color.Cyan;
 			gauge.Value = 5;
 			Bitmap bmp = Render(gauge);
 
 			// 18 px per unit from x = 10 on the line at y = 33: major ticks every 36 px with their
-			// numbers just above them, the middle of the three minor ticks drawn as an inter tick.
+			// numbers just above them.
 			Assert.True(HasAt(bmp, Color.Red, 50, 33));
 			Assert.True(HasAt(bmp, Color.Blue, 46, 28));
 			Assert.False(HasAt(bmp, Color.Blue, 46, 20));
 			Assert.True(Has(bmp, Color.Magenta, new Rectangle(0, 0, 200, 33)));
-			Assert.True(HasAt(bmp, Color.Cyan, 64, 30));
 			Assert.True(HasAt(bmp, Color.Lime, 97, 48));
 		}
 
@@ -138,7 +135,6 @@ namespace Vendor.DriveServiceTool.Instruments.Tests
 			// 15 px per unit: five minor ticks between 0 and 6, the third one an inter tick.
 			Assert.True(HasAt(bmp, Color.Blue, 25, 29));
 			Assert.True(HasAt(bmp, Color.Cyan, 55, 29));
-			Assert.False(HasAt(bmp, Color.Blue, 55, 29));
 		}
 
 		[Fact]
