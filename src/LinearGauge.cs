@@ -413,8 +413,9 @@ namespace Vendor.DriveServiceTool.Instruments
 				if ((fltScaleLinesMajorStepValue != value) && (value > 0.0F))
 				{
 					// Non-positive steps are ignored. The step is capped at MaxValue as it stands
-					// when this setter runs, so a later change of MaxValue does not re-cap it.
-					fltScaleLinesMajorStepValue = (float) Math.Min(value, this.MaxValue);
+					// when this setter runs, so a later change of MaxValue does not re-cap it. A
+					// MaxValue of 0 or less caps nothing, as it would leave no positive step.
+					fltScaleLinesMajorStepValue = (this.MaxValue > 0.0F) ? (float) Math.Min(value, this.MaxValue) : value;
 					bDrawBackground = true;
 					Refresh();
 				}
@@ -502,7 +503,7 @@ namespace Vendor.DriveServiceTool.Instruments
 			{
 				if ((fltScaleLinesMinorStepValue != value) && (value > 0.0F))
 				{
-					fltScaleLinesMinorStepValue = (float) Math.Min(value, this.MaxValue);
+					fltScaleLinesMinorStepValue = (this.MaxValue > 0.0F) ? (float) Math.Min(value, this.MaxValue) : value;
 					bDrawBackground = true;
 					Refresh();
 				}
@@ -590,7 +591,7 @@ namespace Vendor.DriveServiceTool.Instruments
 			{
 				if ((fltScaleLinesInterStepValue != value) && (value > 0.0F))
 				{
-					fltScaleLinesInterStepValue = (float) Math.Min(value, this.MaxValue);
+					fltScaleLinesInterStepValue = (this.MaxValue > 0.0F) ? (float) Math.Min(value, this.MaxValue) : value;
 					bDrawBackground = true;
 					Refresh();
 				}
@@ -1025,9 +1026,10 @@ namespace Vendor.DriveServiceTool.Instruments
 			int iWidthUnit = Convert.ToInt32((Width - this.BorderRight / 2 * this.fHorzScale) - (this.BorderLeft / 2 * this.fHorzScale));
 			if (measuredStringSize.Width > iWidthUnit)
 			{
-				// Characters are removed one at a time until the shortened text plus "..." fits,
-				// and the ellipsis is then appended. A label that already fits is drawn unchanged.
-				while (measuredStringSize.Width > iWidthUnit)
+				// Characters are removed one at a time until the shortened text plus "..." fits or
+				// no character is left, and the ellipsis is then appended. A label that already
+				// fits is drawn unchanged.
+				while ((measuredStringSize.Width > iWidthUnit) && (sTextUnit.Length > 0))
 				{
 					sTextUnit = sTextUnit.Substring(0,sTextUnit.Length - 1);
 					string sTextUnit2 = sTextUnit + "...";

@@ -148,6 +148,13 @@ namespace Vendor.DriveServiceTool.Instruments.Tests
 
 			gauge.ScaleLinesInterStepValue = 500;
 			Assert.Equal(100, gauge.ScaleLinesInterStepValue);
+
+			// A MaxValue of 0 caps no step to 0: 1.8 px per unit, major ticks every 25.
+			gauge.MaxValue = 0;
+			gauge.ScaleLinesMajorStepValue = 25;
+			gauge.ScaleLinesMinorStepValue = 5;
+			gauge.ScaleLinesMajorColor = Color.Blue;
+			Assert.True(HasAt(Render(gauge), Color.Blue, 55, 28));
 		}
 
 		[Fact]
@@ -174,6 +181,11 @@ namespace Vendor.DriveServiceTool.Instruments.Tests
 
 			Assert.True(Has(bmp, Color.Magenta, new Rectangle(5, 50, 100, 28)));
 			Assert.False(Has(bmp, Color.Magenta, new Rectangle(195, 50, 4, 28)));
+
+			// No room at all between the borders leaves only the ellipsis.
+			gauge.BorderLeft = 200;
+			gauge.BorderRight = 200;
+			Assert.True(Has(Render(gauge), Color.Magenta, new Rectangle(100, 50, 30, 28)));
 		}
 
 		[Fact]
