@@ -873,14 +873,18 @@ namespace Vendor.DriveServiceTool.Instruments
 
 			if (this.DrawInstrument)
 			{
-				// The bitmap is rebuilt on every paint with the scale drawn into it. The pointer
-				// is drawn afterwards straight onto the screen graphics with anti-aliasing, on top
-				// of the copied image.
+				// The bitmap is rebuilt on every paint with the scale drawn into it, and released
+				// once copied. The pointer is drawn afterwards straight onto the screen graphics
+				// with anti-aliasing, on top of the copied image.
 				anzeigeBitmap = new Bitmap(Width, Height, pe.Graphics);
 				Graphics g = Graphics.FromImage(anzeigeBitmap);
-				g.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+				SolidBrush brushBack = new SolidBrush(BackColor);
+				g.FillRectangle(brushBack, ClientRectangle);
+				brushBack.Dispose();
 				g.SetClip(this.ClientRectangle);
-				g.DrawLine(new Pen(MainScaleColor, MainScaleWidth), ptMainLineStart, ptMainLineEnd);
+				Pen penMainLine = new Pen(MainScaleColor, MainScaleWidth);
+				g.DrawLine(penMainLine, ptMainLineStart, ptMainLineEnd);
+				penMainLine.Dispose();
 
 				string sText = "";
 				float f1 = 0.0F;
@@ -912,7 +916,9 @@ namespace Vendor.DriveServiceTool.Instruments
 						int iTemp3 = Convert.ToInt32(Convert.ToSingle(this.iScaleLinesMajorLength) * this.fScale);
 						// Tick lengths are scaled against the reference size, e.g. 10 px at 200 x 100
 						// whatever the range.
-						g.DrawLine(new Pen(this.clrScaleLinesMajorColor,this.iScaleLinesMajorWidth), ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3);
+						Pen penMajor = new Pen(this.clrScaleLinesMajorColor,this.iScaleLinesMajorWidth);
+						g.DrawLine(penMajor, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3);
+						penMajor.Dispose();
 
 						// Subdivisions are drawn only between major ticks, so none extend past the
 						// last major tick at MaxValue.
@@ -925,19 +931,23 @@ namespace Vendor.DriveServiceTool.Instruments
 								//Striche
 								if ((iScaleCount % 2 == 1) && (((iScaleCount / 2) + 1) == i))
 								{
-									g.DrawLine(new Pen(clrScaleLinesInterColor,this.iScaleLinesInterWidth),
+									Pen penInter = new Pen(clrScaleLinesInterColor,this.iScaleLinesInterWidth);
+									g.DrawLine(penInter,
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y,
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y - (iScaleLinesInterLength * this.fScale));
+									penInter.Dispose();
 								}
 								else
 								{
-									g.DrawLine(new Pen(clrScaleLinesMinorColor,this.iScaleLinesMinorWidth),
+									Pen penMinor = new Pen(clrScaleLinesMinorColor,this.iScaleLinesMinorWidth);
+									g.DrawLine(penMinor,
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y,
 										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y - (iScaleLinesMinorLength * this.fScale));
+									penMinor.Dispose();
 								}
 							}
 						}
@@ -946,7 +956,11 @@ namespace Vendor.DriveServiceTool.Instruments
 						textFormat2.Alignment = StringAlignment.Center;
 						textFormat2.LineAlignment = StringAlignment.Far;
 						Font fnt2 = new Font(Font.Name,Font.SizeInPoints * this.fHorzScale,Font.Style);
-						g.DrawString(sText, fnt2, new SolidBrush(this.clrNumberColor), ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3, textFormat2);
+						SolidBrush brushNumber = new SolidBrush(this.clrNumberColor);
+						g.DrawString(sText, fnt2, brushNumber, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3, textFormat2);
+						brushNumber.Dispose();
+						fnt2.Dispose();
+						textFormat2.Dispose();
 
 						f1 = f1 + fltScaleLinesMajorStepValue;
 						double dTemp2 = System.Convert.ToDouble(f1);
@@ -958,7 +972,9 @@ namespace Vendor.DriveServiceTool.Instruments
 					}
 				}
 
+				g.Dispose();
 				pe.Graphics.DrawImageUnscaled(anzeigeBitmap, 0, 0);
+				anzeigeBitmap.Dispose();
 				pe.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 				pe.Graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
@@ -970,7 +986,9 @@ namespace Vendor.DriveServiceTool.Instruments
 				pt[1].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
 				pt[2].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor) - iPointerWidth * fHorzScale / 2f);
 				pt[2].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
-				pe.Graphics.FillPolygon(new SolidBrush(this.clrPointerColor), pt);
+				SolidBrush brushPointer = new SolidBrush(this.clrPointerColor);
+				pe.Graphics.FillPolygon(brushPointer, pt);
+				brushPointer.Dispose();
 
 				//Draw pointer shadow right side
 				pt[0].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor));		//punta
@@ -979,7 +997,9 @@ namespace Vendor.DriveServiceTool.Instruments
 				pt[1].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
 				pt[2].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor));
 				pt[2].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
-				pe.Graphics.FillPolygon(new SolidBrush(Color.FromArgb(125,Color.Black)), pt);
+				SolidBrush brushShadow = new SolidBrush(Color.FromArgb(125,Color.Black));
+				pe.Graphics.FillPolygon(brushShadow, pt);
+				brushShadow.Dispose();
 
 				//Coordinates of legend text
 				iPosTextMaxValue = Height - this.iBorderBottom;
@@ -991,8 +1011,12 @@ namespace Vendor.DriveServiceTool.Instruments
 
 				anzeigeBitmap = new Bitmap(Width, Height, pe.Graphics);
 				Graphics g = Graphics.FromImage(anzeigeBitmap);
-				g.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+				SolidBrush brushBack = new SolidBrush(BackColor);
+				g.FillRectangle(brushBack, ClientRectangle);
+				brushBack.Dispose();
+				g.Dispose();
 				pe.Graphics.DrawImageUnscaled(anzeigeBitmap, 0, 0);
+				anzeigeBitmap.Dispose();
 
 				//Coordinates of legend text
 				iPosTextMaxValue = Height - this.iBorderBottom;
@@ -1004,18 +1028,19 @@ namespace Vendor.DriveServiceTool.Instruments
 
 			//Create font
 			Font fnt = new Font(Font.Name,Font.SizeInPoints * this.fHorzScale,Font.Style);
+			SolidBrush brushText = new SolidBrush(this.clrNumberColor);
 
 			//Draw value unit
 			textFormat.Alignment = StringAlignment.Far;
 			SizeF measuredStringSizeUnit = pe.Graphics.MeasureString(this.strTextUnit, fnt);
 			// BorderRight / 2 is integer division before the float multiply, e.g. 11 / 2 = 5.
-			pe.Graphics.DrawString(strTextUnit, fnt, new SolidBrush(this.clrNumberColor), Width - this.BorderRight / 2 * this.fHorzScale, iPosTextMaxValue, textFormat);
+			pe.Graphics.DrawString(strTextUnit, fnt, brushText, Width - this.BorderRight / 2 * this.fHorzScale, iPosTextMaxValue, textFormat);
 
 			//Draw the value
 			textFormat.Alignment = StringAlignment.Far;
 			SizeF measuredStringSizeValue = pe.Graphics.MeasureString(this.fltValue.ToString(), fnt);
 			// The value is right-aligned so that it ends where the unit text begins.
-			pe.Graphics.DrawString(fltValue.ToString(), fnt, new SolidBrush(this.clrNumberColor), Width - this.BorderRight / 2 * this.fHorzScale - measuredStringSizeUnit.Width, iPosTextMaxValue, textFormat);
+			pe.Graphics.DrawString(fltValue.ToString(), fnt, brushText, Width - this.BorderRight / 2 * this.fHorzScale - measuredStringSizeUnit.Width, iPosTextMaxValue, textFormat);
 
 			//Legend text
 			textFormat.Alignment = StringAlignment.Near;
@@ -1039,11 +1064,16 @@ namespace Vendor.DriveServiceTool.Instruments
 			}
 			// The label is placed one value-text height above the shared baseline, so it sits
 			// above the value line.
-			pe.Graphics.DrawString(sTextUnit, fnt, new SolidBrush(this.clrNumberColor), this.BorderLeft / 2 * this.fHorzScale, iPosTextMaxValue - measuredStringSizeValue.Height, textFormat);
+			pe.Graphics.DrawString(sTextUnit, fnt, brushText, this.BorderLeft / 2 * this.fHorzScale, iPosTextMaxValue - measuredStringSizeValue.Height, textFormat);
 
 
 			//Draw the border
-			pe.Graphics.DrawRectangle(new Pen(this.BorderColor), 0, 0, this.ClientRectangle.Width - 1, this.ClientRectangle.Height - 1);
+			Pen penBorder = new Pen(this.BorderColor);
+			pe.Graphics.DrawRectangle(penBorder, 0, 0, this.ClientRectangle.Width - 1, this.ClientRectangle.Height - 1);
+			penBorder.Dispose();
+			brushText.Dispose();
+			fnt.Dispose();
+			textFormat.Dispose();
 		}
 		#endregion
 
@@ -1069,6 +1099,7 @@ namespace Vendor.DriveServiceTool.Instruments
 			this.CalcRectangles();
 			bDrawBackground = true;
 			Refresh();
+			base.OnResize(e);
 		}
 
 		#endregion
