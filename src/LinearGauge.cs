@@ -860,11 +860,11 @@ namespace Vendor.DriveServiceTool.Instruments
 			float fValueMax = this.maxValue;
 			float fValueMin = this.minValue;
 			// The main line lies at one third of the height, e.g. y = 33 for a height of 100.
-			int iPosTextMinValue = this.Height / 3;
-			int iPosTextMaxValue = this.Height / 3 * 2;
+			int iPosMainLine = this.Height / 3;
+			int iPosText = this.Height / 3 * 2;
 
-			Point ptMainLineStart = new Point(Convert.ToInt32(this.BorderLeft * this.fHorzScale), iPosTextMinValue);
-			Point ptMainLineEnd = new Point(Convert.ToInt32(this.Width - this.BorderRight * this.fHorzScale), iPosTextMinValue);
+			Point ptMainLineStart = new Point(Convert.ToInt32(this.BorderLeft * this.fHorzScale), iPosMainLine);
+			Point ptMainLineEnd = new Point(Convert.ToInt32(this.Width - this.BorderRight * this.fHorzScale), iPosMainLine);
 
 			// Pixels per value unit along the main line. Example at 200 px wide with 10 px borders
 			// and range -100..100: (190 - 10) / 200 = 0.9 px per unit. If MinValue equals MaxValue
@@ -887,42 +887,42 @@ namespace Vendor.DriveServiceTool.Instruments
 				penMainLine.Dispose();
 
 				string sText = "";
-				float f1 = 0.0F;
+				float fOffset = 0.0F;
 				int i1 = 0;
 
 				// Number of major steps across the range, e.g. 200 / 50 = 4. Ticks and numbers are
 				// drawn only when this is above 0 and below 100, so a reversed range or a very
 				// small major step leaves the scale bare.
-				float fTemp5 = (fValueMax - fValueMin) / this.fltScaleLinesMajorStepValue;
+				float fMajorStepCount = (fValueMax - fValueMin) / this.fltScaleLinesMajorStepValue;
 
-				if ((fTemp5 > 0.0F) && (fTemp5 < 100.0F))
+				if ((fMajorStepCount > 0.0F) && (fMajorStepCount < 100.0F))
 				{
 					// The comparison is inclusive, so a tick is drawn at both ends: offsets 0, 50,
 					// 100, 150 and 200 give five major ticks for -100..100.
-					while (f1 <= (fValueMax - fValueMin))
+					while (fOffset <= (fValueMax - fValueMin))
 					{
 						//Werte
-						double dTemp = System.Convert.ToDouble(fValueMin) + System.Convert.ToDouble(f1);
+						double dNumber = System.Convert.ToDouble(fValueMin) + System.Convert.ToDouble(fOffset);
 						// The label value is rounded to 3 decimals first. Any text still longer
 						// than 5 characters is switched to 2 significant digits, e.g. "12.345"
 						// becomes "12".
-						dTemp = Math.Round(dTemp, 3);
-						sText = dTemp.ToString();
+						dNumber = Math.Round(dNumber, 3);
+						sText = dNumber.ToString();
 						int iTemp2 = sText.Length;
 						if (iTemp2 > 5)
 						{
-							sText = dTemp.ToString("g2");
+							sText = dNumber.ToString("g2");
 						}
-						int iTemp3 = Convert.ToInt32(Convert.ToSingle(this.iScaleLinesMajorLength) * this.fScale);
+						int iMajorLength = Convert.ToInt32(Convert.ToSingle(this.iScaleLinesMajorLength) * this.fScale);
 						// Tick lengths are scaled against the reference size, e.g. 10 px at 200 x 100
 						// whatever the range.
 						Pen penMajor = new Pen(this.clrScaleLinesMajorColor,this.iScaleLinesMajorWidth);
-						g.DrawLine(penMajor, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3);
+						g.DrawLine(penMajor, ptMainLineStart.X + (fOffset * fFaktor), ptMainLineStart.Y, ptMainLineStart.X + (fOffset * fFaktor), ptMainLineStart.Y - iMajorLength);
 						penMajor.Dispose();
 
 						// Subdivisions are drawn only between major ticks, so none extend past the
 						// last major tick at MaxValue.
-						if (f1 < (fValueMax - fValueMin))
+						if (fOffset < (fValueMax - fValueMin))
 						{
 							//Unterteilungen
 							int iScaleCount = Convert.ToInt32((this.ScaleLinesMajorStepValue / this.fltScaleLinesMinorStepValue) - 1);
@@ -933,9 +933,9 @@ namespace Vendor.DriveServiceTool.Instruments
 								{
 									Pen penInter = new Pen(clrScaleLinesInterColor,this.iScaleLinesInterWidth);
 									g.DrawLine(penInter,
-										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
+										ptMainLineStart.X + (fOffset * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y,
-										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
+										ptMainLineStart.X + (fOffset * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y - (iScaleLinesInterLength * this.fScale));
 									penInter.Dispose();
 								}
@@ -943,9 +943,9 @@ namespace Vendor.DriveServiceTool.Instruments
 								{
 									Pen penMinor = new Pen(clrScaleLinesMinorColor,this.iScaleLinesMinorWidth);
 									g.DrawLine(penMinor,
-										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
+										ptMainLineStart.X + (fOffset * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y,
-										ptMainLineStart.X + (f1 * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
+										ptMainLineStart.X + (fOffset * fFaktor) + (i * this.fltScaleLinesMinorStepValue * fFaktor),
 										ptMainLineStart.Y - (iScaleLinesMinorLength * this.fScale));
 									penMinor.Dispose();
 								}
@@ -957,17 +957,17 @@ namespace Vendor.DriveServiceTool.Instruments
 						textFormat2.LineAlignment = StringAlignment.Far;
 						Font fnt2 = new Font(Font.Name,Font.SizeInPoints * this.fHorzScale,Font.Style);
 						SolidBrush brushNumber = new SolidBrush(this.clrNumberColor);
-						g.DrawString(sText, fnt2, brushNumber, ptMainLineStart.X + (f1 * fFaktor), ptMainLineStart.Y - iTemp3, textFormat2);
+						g.DrawString(sText, fnt2, brushNumber, ptMainLineStart.X + (fOffset * fFaktor), ptMainLineStart.Y - iMajorLength, textFormat2);
 						brushNumber.Dispose();
 						fnt2.Dispose();
 						textFormat2.Dispose();
 
-						f1 = f1 + fltScaleLinesMajorStepValue;
-						double dTemp2 = System.Convert.ToDouble(f1);
-						// f1 is rounded to 5 decimals after each step so that repeated float
+						fOffset = fOffset + fltScaleLinesMajorStepValue;
+						double dTemp2 = System.Convert.ToDouble(fOffset);
+						// fOffset is rounded to 5 decimals after each step so that repeated float
 						// additions do not drift just past the range end and drop the last tick.
 						double dTemp3 = Math.Round(dTemp2, 5);
-						f1 = System.Convert.ToSingle(dTemp3);
+						fOffset = System.Convert.ToSingle(dTemp3);
 						i1 = i1 + 1;
 					}
 				}
@@ -1002,7 +1002,7 @@ namespace Vendor.DriveServiceTool.Instruments
 				brushShadow.Dispose();
 
 				//Coordinates of legend text
-				iPosTextMaxValue = Height - this.iBorderBottom;
+				iPosText = Height - this.iBorderBottom;
 				textFormat.LineAlignment = StringAlignment.Far;
 			}
 			else
@@ -1019,7 +1019,7 @@ namespace Vendor.DriveServiceTool.Instruments
 				anzeigeBitmap.Dispose();
 
 				//Coordinates of legend text
-				iPosTextMaxValue = Height - this.iBorderBottom;
+				iPosText = Height - this.iBorderBottom;
 				textFormat.LineAlignment = StringAlignment.Far;
 			}
 
@@ -1034,37 +1034,37 @@ namespace Vendor.DriveServiceTool.Instruments
 			textFormat.Alignment = StringAlignment.Far;
 			SizeF measuredStringSizeUnit = pe.Graphics.MeasureString(this.strTextUnit, fnt);
 			// BorderRight / 2 is integer division before the float multiply, e.g. 11 / 2 = 5.
-			pe.Graphics.DrawString(strTextUnit, fnt, brushText, Width - this.BorderRight / 2 * this.fHorzScale, iPosTextMaxValue, textFormat);
+			pe.Graphics.DrawString(strTextUnit, fnt, brushText, Width - this.BorderRight / 2 * this.fHorzScale, iPosText, textFormat);
 
 			//Draw the value
 			textFormat.Alignment = StringAlignment.Far;
 			SizeF measuredStringSizeValue = pe.Graphics.MeasureString(this.fltValue.ToString(), fnt);
 			// The value is right-aligned so that it ends where the unit text begins.
-			pe.Graphics.DrawString(fltValue.ToString(), fnt, brushText, Width - this.BorderRight / 2 * this.fHorzScale - measuredStringSizeUnit.Width, iPosTextMaxValue, textFormat);
+			pe.Graphics.DrawString(fltValue.ToString(), fnt, brushText, Width - this.BorderRight / 2 * this.fHorzScale - measuredStringSizeUnit.Width, iPosText, textFormat);
 
 			//Legend text
 			textFormat.Alignment = StringAlignment.Near;
-			string sTextUnit = this.strTextLabel;
-			SizeF measuredStringSize = pe.Graphics.MeasureString(sTextUnit, fnt);
+			string sTextLabel = this.strTextLabel;
+			SizeF measuredStringSize = pe.Graphics.MeasureString(sTextLabel, fnt);
 			// Width available for the label, between half the left border and half the right
 			// border.
-			int iWidthUnit = Convert.ToInt32((Width - this.BorderRight / 2 * this.fHorzScale) - (this.BorderLeft / 2 * this.fHorzScale));
-			if (measuredStringSize.Width > iWidthUnit)
+			int iWidthLabel = Convert.ToInt32((Width - this.BorderRight / 2 * this.fHorzScale) - (this.BorderLeft / 2 * this.fHorzScale));
+			if (measuredStringSize.Width > iWidthLabel)
 			{
 				// Characters are removed one at a time until the shortened text plus "..." fits or
 				// no character is left, and the ellipsis is then appended. A label that already
 				// fits is drawn unchanged.
-				while ((measuredStringSize.Width > iWidthUnit) && (sTextUnit.Length > 0))
+				while ((measuredStringSize.Width > iWidthLabel) && (sTextLabel.Length > 0))
 				{
-					sTextUnit = sTextUnit.Substring(0,sTextUnit.Length - 1);
-					string sTextUnit2 = sTextUnit + "...";
-					measuredStringSize = pe.Graphics.MeasureString(sTextUnit2, fnt);
+					sTextLabel = sTextLabel.Substring(0,sTextLabel.Length - 1);
+					string sTextShortened = sTextLabel + "...";
+					measuredStringSize = pe.Graphics.MeasureString(sTextShortened, fnt);
 				}
-				sTextUnit = sTextUnit + "...";
+				sTextLabel = sTextLabel + "...";
 			}
 			// The label is placed one value-text height above the shared baseline, so it sits
 			// above the value line.
-			pe.Graphics.DrawString(sTextUnit, fnt, brushText, this.BorderLeft / 2 * this.fHorzScale, iPosTextMaxValue - measuredStringSizeValue.Height, textFormat);
+			pe.Graphics.DrawString(sTextLabel, fnt, brushText, this.BorderLeft / 2 * this.fHorzScale, iPosText - measuredStringSizeValue.Height, textFormat);
 
 
 			//Draw the border
