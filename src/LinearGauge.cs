@@ -415,7 +415,7 @@ namespace Vendor.DriveServiceTool.Instruments
 					// Non-positive steps are ignored. The step is capped at MaxValue as it stands
 					// when this setter runs, so a later change of MaxValue does not re-cap it. A
 					// MaxValue of 0 or less caps nothing, as it would leave no positive step.
-					fltScaleLinesMajorStepValue = (this.MaxValue > 0.0F) ? (float) Math.Min(value, this.MaxValue) : value;
+					fltScaleLinesMajorStepValue = (this.MaxValue > 0.0F) ? Math.Min(value, this.MaxValue) : value;
 					bDrawBackground = true;
 					Refresh();
 				}
@@ -503,7 +503,7 @@ namespace Vendor.DriveServiceTool.Instruments
 			{
 				if ((fltScaleLinesMinorStepValue != value) && (value > 0.0F))
 				{
-					fltScaleLinesMinorStepValue = (this.MaxValue > 0.0F) ? (float) Math.Min(value, this.MaxValue) : value;
+					fltScaleLinesMinorStepValue = (this.MaxValue > 0.0F) ? Math.Min(value, this.MaxValue) : value;
 					bDrawBackground = true;
 					Refresh();
 				}
@@ -591,7 +591,7 @@ namespace Vendor.DriveServiceTool.Instruments
 			{
 				if ((fltScaleLinesInterStepValue != value) && (value > 0.0F))
 				{
-					fltScaleLinesInterStepValue = (this.MaxValue > 0.0F) ? (float) Math.Min(value, this.MaxValue) : value;
+					fltScaleLinesInterStepValue = (this.MaxValue > 0.0F) ? Math.Min(value, this.MaxValue) : value;
 					bDrawBackground = true;
 					Refresh();
 				}
@@ -869,7 +869,7 @@ namespace Vendor.DriveServiceTool.Instruments
 			// Pixels per value unit along the main line. Example at 200 px wide with 10 px borders
 			// and range -100..100: (190 - 10) / 200 = 0.9 px per unit. If MinValue equals MaxValue
 			// the divisor is zero.
-			float fFaktor = Convert.ToSingle(ptMainLineEnd.X - ptMainLineStart.X) / (fValueMax - fValueMin);
+			float fFaktor = (ptMainLineEnd.X - ptMainLineStart.X) / (fValueMax - fValueMin);
 
 			if (this.DrawInstrument)
 			{
@@ -888,7 +888,6 @@ namespace Vendor.DriveServiceTool.Instruments
 
 				string sText = "";
 				float fOffset = 0.0F;
-				int i1 = 0;
 
 				// Number of major steps across the range, e.g. 200 / 50 = 4. Ticks and numbers are
 				// drawn only when this is above 0 and below 100, so a reversed range or a very
@@ -902,18 +901,17 @@ namespace Vendor.DriveServiceTool.Instruments
 					while (fOffset <= (fValueMax - fValueMin))
 					{
 						//Werte
-						double dNumber = System.Convert.ToDouble(fValueMin) + System.Convert.ToDouble(fOffset);
+						double dNumber = (double) fValueMin + fOffset;
 						// The label value is rounded to 3 decimals first. Any text still longer
 						// than 5 characters is switched to 2 significant digits, e.g. "12.345"
 						// becomes "12".
 						dNumber = Math.Round(dNumber, 3);
 						sText = dNumber.ToString();
-						int iTemp2 = sText.Length;
-						if (iTemp2 > 5)
+						if (sText.Length > 5)
 						{
 							sText = dNumber.ToString("g2");
 						}
-						int iMajorLength = Convert.ToInt32(Convert.ToSingle(this.iScaleLinesMajorLength) * this.fScale);
+						int iMajorLength = Convert.ToInt32(this.iScaleLinesMajorLength * this.fScale);
 						// Tick lengths are scaled against the reference size, e.g. 10 px at 200 x 100
 						// whatever the range.
 						Pen penMajor = new Pen(this.clrScaleLinesMajorColor,this.iScaleLinesMajorWidth);
@@ -963,12 +961,9 @@ namespace Vendor.DriveServiceTool.Instruments
 						textFormat2.Dispose();
 
 						fOffset = fOffset + fltScaleLinesMajorStepValue;
-						double dTemp2 = System.Convert.ToDouble(fOffset);
 						// fOffset is rounded to 5 decimals after each step so that repeated float
 						// additions do not drift just past the range end and drop the last tick.
-						double dTemp3 = Math.Round(dTemp2, 5);
-						fOffset = System.Convert.ToSingle(dTemp3);
-						i1 = i1 + 1;
+						fOffset = (float) Math.Round(fOffset, 5);
 					}
 				}
 
@@ -980,23 +975,23 @@ namespace Vendor.DriveServiceTool.Instruments
 
 				PointF[] pt = new PointF[3];
 				//Draw pointer
-				pt[0].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor));		//punta
-				pt[0].Y = Convert.ToSingle(ptMainLineStart.Y + 1);								//punta
-				pt[1].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor) + iPointerWidth * fHorzScale / 2f);
-				pt[1].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
-				pt[2].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor) - iPointerWidth * fHorzScale / 2f);
-				pt[2].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
+				pt[0].X = ptMainLineStart.X + ((fltValue - minValue) * fFaktor);		//punta
+				pt[0].Y = ptMainLineStart.Y + 1;								//punta
+				pt[1].X = ptMainLineStart.X + ((fltValue - minValue) * fFaktor) + iPointerWidth * fHorzScale / 2f;
+				pt[1].Y = ptMainLineStart.Y + iPointerHeight * fHorzScale;
+				pt[2].X = ptMainLineStart.X + ((fltValue - minValue) * fFaktor) - iPointerWidth * fHorzScale / 2f;
+				pt[2].Y = ptMainLineStart.Y + iPointerHeight * fHorzScale;
 				SolidBrush brushPointer = new SolidBrush(this.clrPointerColor);
 				pe.Graphics.FillPolygon(brushPointer, pt);
 				brushPointer.Dispose();
 
 				//Draw pointer shadow right side
-				pt[0].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor));		//punta
-				pt[0].Y = Convert.ToSingle(ptMainLineStart.Y + 1);								//punta
-				pt[1].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor) + iPointerWidth * fHorzScale / 2f);
-				pt[1].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
-				pt[2].X = Convert.ToSingle(ptMainLineStart.X + ((fltValue - minValue) * fFaktor));
-				pt[2].Y = Convert.ToSingle(ptMainLineStart.Y + iPointerHeight * fHorzScale);
+				pt[0].X = ptMainLineStart.X + ((fltValue - minValue) * fFaktor);		//punta
+				pt[0].Y = ptMainLineStart.Y + 1;								//punta
+				pt[1].X = ptMainLineStart.X + ((fltValue - minValue) * fFaktor) + iPointerWidth * fHorzScale / 2f;
+				pt[1].Y = ptMainLineStart.Y + iPointerHeight * fHorzScale;
+				pt[2].X = ptMainLineStart.X + ((fltValue - minValue) * fFaktor);
+				pt[2].Y = ptMainLineStart.Y + iPointerHeight * fHorzScale;
 				SolidBrush brushShadow = new SolidBrush(Color.FromArgb(125,Color.Black));
 				pe.Graphics.FillPolygon(brushShadow, pt);
 				brushShadow.Dispose();
@@ -1081,8 +1076,8 @@ namespace Vendor.DriveServiceTool.Instruments
 		private void CalcRectangles()
 		{
 			rectMyClient = ClientRectangle;
-			this.ptCenter.X = Convert.ToInt32(rectMyClient.Width / 2);
-			this.ptCenter.Y = Convert.ToInt32(rectMyClient.Height / 2);
+			this.ptCenter.X = rectMyClient.Width / 2;
+			this.ptCenter.Y = rectMyClient.Height / 2;
 			// Scale factors relative to the 200 x 100 reference size, e.g. 400 px wide gives
 			// fHorzScale = 2.0. Fonts, pointer size and text offsets use fHorzScale.
 			this.fHorzScale = Convert.ToSingle(rectMyClient.Width) / Convert.ToSingle(this.defaultWidth);
